@@ -32,6 +32,7 @@ public class playerMotor : MonoBehaviour {
 		selectButterfly = dataManager.butterflySelect;
 		
 		controller = GetComponent<CharacterController>();
+		tileManager.playerTransform = transform;
 
 		speed = speedList[selectButterfly];
 
@@ -92,6 +93,12 @@ public class playerMotor : MonoBehaviour {
 			barTurbo.fillAmount += 0.002f;
 		}
 		SetSpeed();
+		if (score >= scoreToNextLevel && scoreDanPeluru.pause == false && isDead == false)
+		{
+			scoreDanPeluru.pause = true;
+			pertanyaan.random = true;
+			FPertanyaan.SetActive(true);
+		}
 		if (isDead){
 			
 			return;}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class webCamScript : MonoBehaviour {
+	public static bool Music, Sound;
+}
