@@ -58,10 +58,12 @@ namespace UnityEngine
         {
             var c = new T { gameObject = this };
             foreach (var f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-                if (f.GetValue(c) == null && f.FieldType.IsArray)
-                    f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-                else if (f.GetValue(c) == null && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                if (f.GetValue(c) != null) continue;
+                if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
                     f.SetValue(c, Activator.CreateInstance(f.FieldType));
+            }
             components.Add(c);
             return c;
         }
@@ -138,13 +140,14 @@ namespace UnityEngine
         public static void Frame()
         {
             ChangeScene();
-            foreach (var c in Behaviours())
+            var behaviours = scene.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+            foreach (var c in behaviours)
                 if (!c.started && c.gameObject.activeInHierarchy)
                 {
                     c.started = true;
                     Call(c, "Start");
                 }
-            foreach (var c in Behaviours())
+            foreach (var c in behaviours)
                 if (c.started && c.gameObject.activeInHierarchy) Call(c, "Update");
             foreach (var i in invokes.Where(i => i.time <= Time.time).ToArray())
             {
@@ -162,9 +165,6 @@ namespace UnityEngine
             frame++;
             ChangeScene();
         }
-
-        static MonoBehaviour[] Behaviours() =>
-            scene.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
 
         static bool Destroyed(GameObject o) =>
             o.destroyAt <= Time.time || o.transform.parent != null && Destroyed(o.transform.parent.gameObject);
