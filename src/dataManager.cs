@@ -210,7 +210,17 @@ public class dataManager : MonoBehaviour
                 bf.Binder = new InfoBinder();
                 FileStream file = File.Open(Application.persistentDataPath
                           + "/dataManage3.dat", FileMode.Open);
-                Info data = (Info)bf.Deserialize(file);
+                Info data;
+                try
+                {
+                    data = (Info)bf.Deserialize(file);
+                }
+                catch (SerializationException)
+                {
+                    // A corrupt or truncated save is read as no save, so the game starts fresh.
+                    file.Close();
+                    return;
+                }
                 file.Close();
                 butterflyList = data.butterflyList2;
                 speedList = data.speedList2;

@@ -53,8 +53,9 @@ public class pertanyaan : MonoBehaviour {
     {
         c = a + b;
         int jawaban;
-        // Empty or non-numeric input is ignored without feedback or penalty.
-        if (!int.TryParse(hasil.text, out jawaban))
+        // Empty or non-numeric input, or any input while a correct answer is shown, is ignored
+        // without feedback or penalty.
+        if (correct.enabled || !int.TryParse(hasil.text, out jawaban))
         {
             return;
         }

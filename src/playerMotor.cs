@@ -42,8 +42,10 @@ public class playerMotor : MonoBehaviour {
 
 		accelerometer = dataManager.accelerometer;
 
-		// Reset on every scene load because the static value otherwise survives the previous run.
+		// Reset on every scene load because the static values otherwise survive the previous run.
 		turboBtn = false;
+		ChangeSpeed = false;
+		scoreToNextLevel = 20;
 		
 		FPertanyaan = GameObject.FindGameObjectWithTag("pertanyaan");
 		FPertanyaan.SetActive(false);

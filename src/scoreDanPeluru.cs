@@ -30,6 +30,9 @@ public class scoreDanPeluru : MonoBehaviour {
 		peluruText.text = "0";
 		
 		isDead = false;
+		shield = false;
+		dizzy = false;
+		pause = false;
 
 		highScore = dataManager.highScore;
 		peluru2 = dataManager.peluru;

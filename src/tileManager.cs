@@ -116,10 +116,9 @@ public class tileManager : MonoBehaviour {
 	}
 	private void DeleteTiles()
 	{
-		 // After the intro, this deletes the starting backdrop instead of the oldest tile.
+		 // After the intro, this also deletes the starting backdrop.
 		 if (Time.timeSinceLevelLoad > animationDuration)
-		{Destroy(belakang);
-			return;}
+		{Destroy(belakang);}
 		
 		Destroy(activeTiles[0]);
 		activeTiles.RemoveAt( 0 );
@@ -170,7 +169,7 @@ public class tileManager : MonoBehaviour {
 			{
 			for (int i = Obs.Length-1; i > 0; i--)
 			{
-				int j = Random.Range(0, i);
+				int j = Random.Range(0, i + 1);
 				int temp = Obs[i];
 				Obs[i] = Obs[j];
 				Obs[j] = temp;
@@ -220,7 +219,7 @@ public class tileManager : MonoBehaviour {
 	{
 		for (int i = a.Length - 1; i > 0; i--)
 		{
-			int j = Random.Range(0, i);
+			int j = Random.Range(0, i + 1);
 			int temp = a[i];
 			a[i] = a[j];
 			a[j] = temp;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -126,7 +125,9 @@ public class GameTests : IDisposable
         Assert.Equal(17, dataManager.peluru);
         Write(new List<string> { "x" });
         Launch();
-        Assert.Throws<SerializationException>(() => Do("frames 1"));
+        Do("frames 1");
+        Assert.Equal(new[] { 0, 0, 0 }, Get<dataManager>("dataManager").butterflyList);
+        Assert.Equal(50, dataManager.peluru);
     }
 
     [Fact]
@@ -165,6 +166,7 @@ public class GameTests : IDisposable
         Assert.Equal(0, Player.position.y);
         Assert.Equal(-10, GameObject.Find("MainCamera").transform.position.z - Player.position.z, 0.01);
         Assert.True(Engine.scene.Where(o => o.name.StartsWith("tile")).Max(o => o.transform.position.z) > Player.position.z + 380);
+        Assert.Equal(20, Engine.scene.Count(o => o.name.StartsWith("tile") && o.name.EndsWith("(Clone)")));
     }
 
     [Fact]
@@ -184,7 +186,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void AQuestionPausesTheRunUntilItIsAnswered()
+    public void AQuestionPausesTheRunUntilItIsAnsweredAndANewRunStartsAfresh()
     {
         StartRun();
         Do("frames 1600");
@@ -203,6 +205,15 @@ public class GameTests : IDisposable
         Do("frames 1420");
         Assert.True(scoreDanPeluru.pause);
         Assert.Equal(speed + 2, Get<playerMotor>("Butterfly").speed);
+        Get<scoreDanPeluru>("Data").Dizzy();
+        Do("click Turbo", "hit ObsPapan", "key Escape", "frames 2");
+        StartRun();
+        Do("touch 1000", "frames 329");
+        Assert.Equal(3, Player.position.x, 0.01);
+        Do("touch off", "click Turbo");
+        Assert.True(playerMotor.turboBtn);
+        Do("frames 1270");
+        Assert.True(scoreDanPeluru.pause);
     }
 
     [Fact]
