@@ -3,10 +3,6 @@ using UnityEngine;
 public class mainButton : MonoBehaviour {
 	public static bool turboo;
 
-	void Start () {
-		turboo = false;
-	}
-
 	public void ButtonTurbo () {
 		if (turboo == false)
 		{

@@ -44,6 +44,7 @@ public class playerMotor : MonoBehaviour {
 
 		// Reset on every scene load because the static values otherwise survive the previous run.
 		turboBtn = false;
+		mainButton.turboo = false;
 		ChangeSpeed = false;
 		scoreToNextLevel = 20;
 		
