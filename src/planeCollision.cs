@@ -44,7 +44,7 @@ public class planeCollision : MonoBehaviour {
 			// after 15 s, independent of the dizzy bar.
 			OpenScript.Dizzy();
 
-			GameObject go; go = Instantiate(psPusing, new Vector3(0,0,0), Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(psPusing, Vector3.zero, Quaternion.identity);
             go.transform.SetParent(GameObject.FindGameObjectWithTag("Butterfly").transform, false);
             Destroy(go, 15.0f);
 			

@@ -39,10 +39,10 @@ public class planeMotor : MonoBehaviour {
 		// worldPositionStays false, so these coordinates act as canvas-local.
 		if (ranY == 1 || ranY == 3)
 			{
-				charac1 = Instantiate(tanda2Kiri, new Vector3(40, 70, 0), new Quaternion(0,180,0,0)) as GameObject;
+				charac1 = Instantiate(tanda2Kiri, new Vector3(40, 70, 0), new Quaternion(0,180,0,0));
 			}else
 			{
-				charac1 = Instantiate(tanda2Kanan, new Vector3(-40, 70, 0), Quaternion.identity) as GameObject;
+				charac1 = Instantiate(tanda2Kanan, new Vector3(-40, 70, 0), Quaternion.identity);
 			}
 			charac1.transform.SetParent(Canvas.transform, false);
 			charac1.transform.localScale = new Vector3 (1, 1, 1);

@@ -73,7 +73,7 @@ public class tileManager : MonoBehaviour {
 	{GameObject go;
 
 		
-		go = Instantiate(tilePrefabs[0]) as GameObject;
+		go = Instantiate(tilePrefabs[0]);
 		go.transform.SetParent(transform);
 		go.transform.position = Vector3.forward * spawnZ;
 		spawnZ += tileLength;
@@ -88,7 +88,7 @@ public class tileManager : MonoBehaviour {
 	{GameObject go;
 
 		
-		go = Instantiate(tilePrefabs[RandomPrefabIndex()]) as GameObject;
+		go = Instantiate(tilePrefabs[RandomPrefabIndex()]);
 		go.transform.SetParent(transform);
 		go.transform.position = Vector3.forward * spawnZ;
 		spawnZ += tileLength;
@@ -107,7 +107,7 @@ public class tileManager : MonoBehaviour {
 	private void SpawnLaut (int lautIndex = -1)
 	{GameObject go;
 		
-		go = Instantiate(tileLaut[0]) as GameObject;
+		go = Instantiate(tileLaut[0]);
 		go.transform.position = Vector3.forward * spawnLautZ;
 		spawnLautZ += lautLength;
 		go.transform.position = new Vector3(-13.3f, -5, spawnLautZ);
