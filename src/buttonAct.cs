@@ -125,11 +125,11 @@ public class buttonAct : MonoBehaviour
         if (accelerometer)
         {
             txtTouch.color = Color.grey;
-            txtTilt.color = new Color(252f / 255f, 201f / 255f, 47f / 255f); ;
+            txtTilt.color = new Color(252f / 255f, 201f / 255f, 47f / 255f);
         }
         else
         {
-            txtTouch.color = new Color(252f / 255f, 201f / 255f, 47f / 255f); ;
+            txtTouch.color = new Color(252f / 255f, 201f / 255f, 47f / 255f);
             txtTilt.color = Color.grey;
         }
     }
@@ -158,7 +158,7 @@ public class buttonAct : MonoBehaviour
     {
         if (sound) { GetComponent<AudioSource>().Play(); }
         accelerometer = false;
-        txtTouch.color = new Color(252f / 255f, 201f / 255f, 47f / 255f); ;
+        txtTouch.color = new Color(252f / 255f, 201f / 255f, 47f / 255f);
         txtTilt.color = Color.grey;
         // Setting the static flag makes dataManager write the file on its next Update.
         dataManager.accelerometer = accelerometer;
@@ -170,7 +170,7 @@ public class buttonAct : MonoBehaviour
         if (sound) { GetComponent<AudioSource>().Play(); }
         accelerometer = true;
         txtTouch.color = Color.grey;
-        txtTilt.color = new Color(252f / 255f, 201f / 255f, 47f / 255f); ;
+        txtTilt.color = new Color(252f / 255f, 201f / 255f, 47f / 255f);
         dataManager.accelerometer = accelerometer;
         dataManager.save = true;
         if (sound) { GetComponent<AudioSource>().Play(); }
@@ -193,7 +193,7 @@ public class buttonAct : MonoBehaviour
         {
             sound = true;
             txtSound.text = "ON";
-            txtSound.color = new Color(252f / 255f, 201f / 255f, 47f / 255f); ;
+            txtSound.color = new Color(252f / 255f, 201f / 255f, 47f / 255f);
             btnSound.GetComponent<Image>().sprite = SoundOn;
         }
         dataManager.sound = sound;
@@ -220,7 +220,7 @@ public class buttonAct : MonoBehaviour
         {
             music = true;
             txtMusic.text = "ON";
-            txtMusic.color = new Color(252f / 255f, 201f / 255f, 47f / 255f); ;
+            txtMusic.color = new Color(252f / 255f, 201f / 255f, 47f / 255f);
             GameObject.FindGameObjectWithTag("MainCamera").GetComponent<AudioSource>().Play();
             btnMusic.GetComponent<Image>().sprite = MusicOn;
         }
