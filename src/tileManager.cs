@@ -42,7 +42,7 @@ public class tileManager : MonoBehaviour {
 
 			// The first call is at 5 s, after the intro, then every 11 s. What spawns depends on
 			// the score at each call.
-			InvokeRepeating("CreateObstacle", 5f, 11f);
+			InvokeRepeating("CreateObstacle", animationDuration, 11f);
 
 			
 			
