@@ -24,7 +24,7 @@ public class playerMotor : MonoBehaviour {
 	bool isDead, isDizzy;
     Image barTurbo;
     Canvas canvas;
-    GameObject tempObject;
+    GameObject canvasObject;
 	GameObject FPertanyaan;
 	
 	// Use this for initialization
@@ -51,10 +51,10 @@ public class playerMotor : MonoBehaviour {
 		FPertanyaan = GameObject.FindGameObjectWithTag("pertanyaan");
 		FPertanyaan.SetActive(false);
 		
-		tempObject = GameObject.Find("Canvas");
-        if(tempObject != null)
+		canvasObject = GameObject.Find("Canvas");
+        if(canvasObject != null)
         {
-            canvas = tempObject.GetComponent<Canvas>();
+            canvas = canvasObject.GetComponent<Canvas>();
         }
 		
 		if (cameraMotor.sound == true)
@@ -186,7 +186,7 @@ public class playerMotor : MonoBehaviour {
 			isDead = true;
 			scoreDanPeluru.isDead = true;
 			dataManager.cekButt = 2;
-			if(tempObject != null){
+			if(canvasObject != null){
 				// The canvas switches to camera space only when the Canvas object was found in
 				// Start.
 				canvas.renderMode = RenderMode.ScreenSpaceCamera;
