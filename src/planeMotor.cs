@@ -9,7 +9,7 @@ public class planeMotor : MonoBehaviour {
 	public float [] posisiX;
 	private float speed = 25;
 	private int difficultyLevel = 1;
-	GameObject charac1, Butterfly;
+	GameObject tanda, Butterfly;
 	public int selectButterfly;
 	public GameObject tanda2Kanan, tanda2Kiri;
 	// Use this for initialization
@@ -39,13 +39,13 @@ public class planeMotor : MonoBehaviour {
 		// worldPositionStays false, so these coordinates act as canvas-local.
 		if (ranY == 1 || ranY == 3)
 			{
-				charac1 = Instantiate(tanda2Kiri, new Vector3(40, 70, 0), new Quaternion(0,180,0,0));
+				tanda = Instantiate(tanda2Kiri, new Vector3(40, 70, 0), new Quaternion(0,180,0,0));
 			}else
 			{
-				charac1 = Instantiate(tanda2Kanan, new Vector3(-40, 70, 0), Quaternion.identity);
+				tanda = Instantiate(tanda2Kanan, new Vector3(-40, 70, 0), Quaternion.identity);
 			}
-			charac1.transform.SetParent(Canvas.transform, false);
-			charac1.transform.localScale = new Vector3 (1, 1, 1);
+			tanda.transform.SetParent(Canvas.transform, false);
+			tanda.transform.localScale = new Vector3 (1, 1, 1);
 
 		selectButterfly = dataManager.butterflySelect;
 
@@ -62,13 +62,13 @@ public class planeMotor : MonoBehaviour {
 			transform.Translate(Vector3.back * speed * Time.deltaTime);
 			
 			Destroy(gameObject, 15.0f);
-			Destroy(charac1, 2.0f);
+			Destroy(tanda, 2.0f);
 			
 			
 			
 			if (scoreDanPeluru.isDead == true)
 			{
-				Destroy(charac1);
+				Destroy(tanda);
 			}
 		}
 	}
