@@ -4,7 +4,7 @@ using UnityEngine;
 public class planeMotor : MonoBehaviour {
 	public static List<int> speedList;
 	private Transform lookAt;
-	private Vector3 starOffset;
+	private Vector3 startOffset;
 	private Vector3 pos;
 	public float [] posisiX;
 	private float speed = 25;
@@ -21,7 +21,7 @@ public class planeMotor : MonoBehaviour {
 		Butterfly = GameObject.FindGameObjectWithTag("Butterfly");
 		playerMotor OpenScript = Butterfly.GetComponent<playerMotor>();
 		// Only z is used below. It places the plane at the camera's depth plus its own starting z.
-		starOffset = transform.position + lookAt.position;
+		startOffset = transform.position + lookAt.position;
 		int ranY = Random.Range(0,3);
 			if  (ranY == 1 || ranY == 3)
 			{
@@ -31,7 +31,7 @@ public class planeMotor : MonoBehaviour {
 			// ranY picks the lane from posisiX, so that array needs at least three entries.
 			pos.x = posisiX[ranY];
 			
-			pos.z = starOffset.z;
+			pos.z = startOffset.z;
 		
 		transform.position = pos;
 		
