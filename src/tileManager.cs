@@ -202,10 +202,10 @@ public class tileManager : MonoBehaviour {
 		if (scoreDanPeluru.score > 70)
 		{
 			// Picks obstacle 0 or 1. Only obstacle 0 spawns while the shield is active.
-			int paggilObs = Random.Range(0,2);
+			int panggilObs1 = Random.Range(0,2);
 			if (scoreDanPeluru.shield == false)
 			{
-			Instantiate(Obstacle[paggilObs]);
+			Instantiate(Obstacle[panggilObs1]);
 			}else
 			{Instantiate(Obstacle[0]);}
 		}else
@@ -224,10 +224,10 @@ public class tileManager : MonoBehaviour {
 			a[i] = a[j];
 			a[j] = temp;
 		}
-		int ass = a[0];
-		print(ass);
+		int panggilObs1 = a[0];
+		print(panggilObs1);
 		
-		 Instantiate(Obstacle[ass]);
+		 Instantiate(Obstacle[panggilObs1]);
 
 
 
