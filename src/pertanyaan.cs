@@ -61,7 +61,7 @@ public class pertanyaan : MonoBehaviour {
         }
         if (jawaban == c)
         {
-            StartCoroutine(Wait(0.5f));
+            StartCoroutine(WaitCorrect(0.5f));
         }
         else
         {
@@ -72,7 +72,7 @@ public class pertanyaan : MonoBehaviour {
                 scoreDanPeluru.score -= 5.0f;
                 
             }
-            StartCoroutine(Wait2(0.5f));
+            StartCoroutine(WaitIncorrect(0.5f));
         }
     }
 
@@ -80,7 +80,7 @@ public class pertanyaan : MonoBehaviour {
     /// Runs after a correct answer. It raises speed, doubles the next threshold (20, 40, 80, ...),
     /// adds 2 points and unpauses the game before hiding the form.
     /// </summary>
-    IEnumerator Wait(float seconds)
+    IEnumerator WaitCorrect(float seconds)
     {correct.enabled = true; 
 		yield return new WaitForSeconds(seconds);
         
@@ -96,7 +96,7 @@ public class pertanyaan : MonoBehaviour {
 	/// Only flashes the wrong-answer feedback. The form stays open with the new numbers requested
 	/// in CekHasil.
 	/// </summary>
-	IEnumerator Wait2(float seconds)
+	IEnumerator WaitIncorrect(float seconds)
     { 
 		incorrect.enabled = true;
         scoreMin.enabled = true; yield return new WaitForSeconds(seconds);
