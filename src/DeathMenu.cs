@@ -5,7 +5,7 @@ public class DeathMenu : MonoBehaviour {
 	public static int hitungAllPeluru;
 	public Text scoreText, highScoreText, peluruText;
 
-	public void ToogleEndMenu (float score, float highScore) {
+	public void ToggleEndMenu (float score, float highScore) {
 		gameObject.SetActive(true);
 		scoreText.text = ((int)score).ToString();
 		highScoreText.text = "Best " + ((int)(score > highScore ? score : highScore)).ToString();

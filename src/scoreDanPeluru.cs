@@ -75,7 +75,7 @@ public class scoreDanPeluru : MonoBehaviour {
 			dataManager.peluru = peluru + peluru2;
 			dataManager.save = true;
 
-			deathMenu.ToogleEndMenu(score, highScore);
+			deathMenu.ToggleEndMenu(score, highScore);
 
 			if (Input.GetKeyUp(KeyCode.Escape)) {
 		 SceneManager.LoadScene("Menu", LoadSceneMode.Single);
